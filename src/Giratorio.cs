@@ -1,0 +1,21 @@
+/*
+ * Spins the object about its Y axis by passo degrees every frame.
+ */
+using UnityEngine;
+
+public class Giratorio : MonoBehaviour {
+
+    public float passo;
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+
+        transform.Rotate(0f, passo, 0f);
+
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SceneIdentifier : MonoBehaviour
+{
+
+	public bool armado;
+	public bool calcado;
+}
