@@ -100,10 +100,10 @@ public static class Program
         Vector2 sa = sizes.TryGetValue(a, out Vector2 s) ? s : new Vector2(0.25f, 0.25f);
         Vector2 sb = sizes.TryGetValue(b, out s) ? s : new Vector2(0.25f, 0.25f);
         Vector3 gap = a.transform.position - b.transform.position;
-        return Math.Abs(gap.x) < sa.x + sb.x && Math.Abs(gap.y) < sa.y + sb.y;
+        return Math.Abs(gap.x) < sa.x + sb.x && Math.Abs(gap.y) < sa.y + sb.y && Math.Abs(gap.z) < sa.x + sb.x;
     }
 
-    /// <summary>A scene object at a local position; with a size it gets a Collider of that half-width and half-height.</summary>
+    /// <summary>A scene object at a local position; with a size it gets a Collider of that half-width (in X and Z) and half-height.</summary>
     public static GameObject Obj(string name, string tag = "Untagged", Vector3 at = default, Transform parent = null, float sizeX = 0f, float sizeY = 0f)
     {
         var g = new GameObject(name) { tag = tag };

@@ -257,10 +257,8 @@ public class ComportamentoPorca : MonoBehaviour {
         if (Time.time > proximoTiro)
         {
             proximoTiro = Time.time + cadenciaDeTiro;
-            // Operator precedence reads this as X || (Fire && !atirandoParaCima), so X fires even
-            // while Up is held. proximoTiro advances every 0.1 seconds whether or not a shot is
-            // taken.
-            if(Input.GetKey(KeyCode.X) || Input.GetButton("Fire") && !atirandoParaCima)
+            // proximoTiro advances every 0.1 seconds whether or not a shot is taken.
+            if((Input.GetKey(KeyCode.X) || Input.GetButton("Fire")) && !atirandoParaCima)
             {
                 if (armado)
                 {

@@ -30,6 +30,22 @@ static class Play
         return GameObject.Find("Porca").GetComponent<ComportamentoPorca>();
     }
 
+    /// <summary>Porca standing on a ground of the given tag, in a scene whose SceneID has sceneTag.</summary>
+    public static ComportamentoPorca Porca(string sceneTag, string groundTag = "Chao")
+    {
+        Engine.Reset();
+        Program.SceneID(sceneTag);
+        Program.Obj("Chao", groundTag, new Vector3(0f, -0.5f, 0f), null, 100f, 0.5f);
+        ComportamentoPorca porca = Program.Porca(new Vector3(0f, 0.5f, 0f));
+        Steps(2);
+        return porca;
+    }
+
+    /// <summary>A solid object far from everything, for contacts that the test sends.</summary>
+    public static GameObject Thing(string tag) => Program.Obj(tag, tag, new Vector3(500f, 500f, 0f), null, 0.1f, 0.1f);
+
+    public static int Count(string name) => Engine.Objects.Count(g => g.name == name);
+
     public static AudioSource Sound(Component owner, string clip) =>
         owner.GetComponentsInChildren<AudioSource>().Single(s => s.clip != null && s.clip.name == clip);
 }
