@@ -75,7 +75,7 @@ public class Boss : MonoBehaviour {
         au_turbina.loop = true;
 
         au_Laser = gameObject.AddComponent<AudioSource>();
-        au_Laser.clip = Som;
+        au_Laser.clip = Lasr_Som;
         au_Laser.volume = 1f;
         au_Laser.spatialBlend = 1f;
         au_Laser.priority = au_priority;
@@ -278,8 +278,8 @@ public class Boss : MonoBehaviour {
             tempo = 0.6f;
         }
 
-        // cont2 is reset in every outbound-flight frame, so only ground shots and return-flight
-        // shots can bring it to 2. Reaching 2 ends the ground phase.
+        // cont2 is reset in every outbound-flight frame and on landing, so two ground shots bring
+        // it to 2. Reaching 2 ends the ground phase.
         if (cont2 == 2)
         {
             podeAtirar = false;
@@ -367,7 +367,7 @@ public class Boss : MonoBehaviour {
     /// cont5 is cleared every frame. After 2.1 s the boss climbs again. At the ceiling it moves +X,
     /// firing a missile every 45 frames past frame 250, until it is more than 24.8 from Parede1.
     /// Then it turns 1° per frame until its yaw passes 270° and descends. Once below the ceiling
-    /// with yaw above 270°, it resets the flags so the ground phase starts again.
+    /// with yaw above 270°, it resets the flags and the shot count so the ground phase starts again.
     /// </summary>
     void Voltar()
     {
@@ -416,6 +416,7 @@ public class Boss : MonoBehaviour {
                 anim.SetBool("Rodando", false);
                 anim.SetBool("Pousando", false);
                 cont3 = 0;
+                cont2 = 0;
                 podeAtirar = true;
                 ida = true;
 

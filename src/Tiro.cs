@@ -24,7 +24,7 @@ public class Tiro : MonoBehaviour {
 
      void OnTriggerEnter(Collider hit)
     {
-        if (hit.tag != "Atirador" || hit.tag != "TiroNaoPega" || hit.tag != "TiroPlayer")
+        if (hit.tag != "Atirador" && hit.tag != "TiroNaoPega" && hit.tag != "TiroPlayer")
         {
             Destroy(gameObject);
         }

@@ -25,7 +25,7 @@ public class TiroBoss : MonoBehaviour {
 
     void OnTriggerEnter(Collider hit)
     {
-        if (hit.tag != "Atirador" || hit.tag != "TiroNaoPega" || hit.tag != "TiroPlayer")
+        if (hit.tag != "Atirador" && hit.tag != "TiroNaoPega" && hit.tag != "TiroPlayer")
         {
             Destroy(gameObject);
         }
