@@ -75,7 +75,7 @@ public static class Program
             for (int j = i + 1; j < bodies.Count; j++)
             {
                 GameObject a = bodies[i], b = bodies[j];
-                if (Root(a.transform) == Root(b.transform)) continue;
+                if (Body(a.transform) == Body(b.transform)) continue;
                 bool now = Overlap(a, b), was = touching.Contains((a, b));
                 if (now && !was) touching.Add((a, b));
                 if (!now && was) touching.Remove((a, b));
@@ -93,7 +93,9 @@ public static class Program
         b.SendMessage("OnTrigger" + phase, a.GetComponent<Collider>());
     }
 
-    static Transform Root(Transform t) => t.parent == null ? t : Root(t.parent);
+    /// <summary>The moving body a collider belongs to: its nearest holder of a CharacterController or Rigidbody, else its root.</summary>
+    static Transform Body(Transform t) =>
+        t.parent == null || t.GetComponent<CharacterController>() != null || t.GetComponent<Rigidbody>() != null ? t : Body(t.parent);
 
     static bool Overlap(GameObject a, GameObject b)
     {

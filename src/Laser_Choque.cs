@@ -21,10 +21,6 @@ public class Laser_Choque : MonoBehaviour {
     // Use this for initialization
     void Start () {
 
-        // The cycle is started once here, and the two coroutines keep it running with no work in
-        // Update.
-        StartCoroutine("MostrarLaser");
-
         au_choque = gameObject.AddComponent<AudioSource>();
         au_choque.clip = Som;
         au_choque.spatialBlend = 1f;
@@ -33,6 +29,9 @@ public class Laser_Choque : MonoBehaviour {
         au_choque.loop = true;
         au_choque.maxDistance = 5f;
 
+        // The cycle is started once here, after the audio source exists, and the two coroutines
+        // keep it running with no work in Update.
+        StartCoroutine("MostrarLaser");
     }
 
     // Update is called once per frame
