@@ -13,7 +13,7 @@ using UnityEngine.SceneManagement;
 public static class Program
 {
     public const float Dt = 1f / 60;
-    public static readonly Shader ShieldShader = new Shader();
+    static readonly Shader ShieldShader = new Shader();
     static readonly Dictionary<GameObject, Vector2> sizes = new Dictionary<GameObject, Vector2>();
     static readonly HashSet<(GameObject, GameObject)> touching = new HashSet<(GameObject, GameObject)>();
     static string shown = "";
@@ -26,8 +26,8 @@ public static class Program
         Input.SetAxis("Horizontal", 1f);
         Play(40);
         Input.SetAxis("Horizontal", 0f);
-        Play(30, "Z");
-        Play(15, "X");
+        Play(30, KeyCode.Z);
+        Play(15, KeyCode.X);
         Input.SetAxis("Horizontal", 1f);
         Play(150);
         Console.WriteLine($"next scene: {SceneManager.GetActiveScene().buildIndex}");
@@ -47,9 +47,9 @@ public static class Program
     }
 
     /// <summary>Runs frames with a key or button held, printing what changed.</summary>
-    static void Play(int frames, string held = null)
+    static void Play(int frames, object held = null)
     {
-        if (held != null) Input.Press(held == "X" || held == "Z" ? Enum.Parse<KeyCode>(held) : held);
+        if (held != null) Input.Press(held);
         for (int i = 0; i < frames; i++)
         {
             Step();
@@ -62,7 +62,7 @@ public static class Program
                 Console.WriteLine($"t={Time.time:0.00}s {state}" + (p == null ? "" : $", position {porca.transform.position}"));
             shown = state;
         }
-        if (held != null) Input.Release(held == "X" || held == "Z" ? Enum.Parse<KeyCode>(held) : held);
+        if (held != null) Input.Release(held);
     }
 
     /// <summary>Runs one frame, then sends the trigger contacts that the positions imply and keeps Porca on the ground.</summary>
