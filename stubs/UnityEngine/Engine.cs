@@ -21,14 +21,13 @@ namespace UnityEngine
         internal static readonly List<Routine> routines = new List<Routine>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
         internal static readonly List<(Object obj, double at)> destroys = new List<(Object, double)>();
-        static readonly List<Action> scenes = new List<Action>();
+        internal static readonly List<Action> scenes = new List<Action>();
         internal static double clock;
-        static int frameCount, activeScene, pendingScene = -1;
+        internal static int activeScene;
+        static int frameCount, pendingScene = -1;
 
         /// <summary>Active, not destroyed objects of the scene: prefabs are left out.</summary>
         public static IEnumerable<GameObject> Objects => objects.Where(g => g.inScene && g.activeInHierarchy).ToList();
-        internal static int SceneCount => scenes.Count;
-        internal static int ActiveScene => activeScene;
 
         public static void Reset()
         {
@@ -285,9 +284,9 @@ namespace UnityEngine.SceneManagement
     /// <summary>Scenes are the builders the host registered; a load happens at the end of the frame.</summary>
     public static class SceneManager
     {
-        public static int sceneCountInBuildSettings => Engine.SceneCount;
+        public static int sceneCountInBuildSettings => Engine.scenes.Count;
 
         public static void LoadScene(int sceneBuildIndex) => Engine.LoadScene(sceneBuildIndex);
-        public static Scene GetActiveScene() => new Scene { buildIndex = Engine.ActiveScene };
+        public static Scene GetActiveScene() => new Scene { buildIndex = Engine.activeScene };
     }
 }
