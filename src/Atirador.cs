@@ -76,11 +76,11 @@ public class Atirador : MonoBehaviour {
         {
             if (direita)
             {
-                // The sweep reverses only when yaw lands strictly between 270 and 273 while
-                // decreasing, or strictly between 90 and 93 while increasing.
+                // The sweep reverses when yaw lands in [270, 273) while decreasing, or in [90, 93)
+                // while increasing: a 3° step lands in such a window once, even on its edge.
                 if (transform.localEulerAngles.y < 273)
                 {
-                    if (transform.localEulerAngles.y > 270)
+                    if (transform.localEulerAngles.y >= 270)
                     {
                         direita = false;
                     }
@@ -90,7 +90,7 @@ public class Atirador : MonoBehaviour {
             {
                 if (transform.localEulerAngles.y < 93)
                 {
-                    if (transform.localEulerAngles.y > 90)
+                    if (transform.localEulerAngles.y >= 90)
                     {
                         direita = true;
                     }
