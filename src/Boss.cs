@@ -37,6 +37,8 @@ public class Boss : MonoBehaviour {
     /// arreda is the per-frame X drift of the laser charge effect.
     /// </summary>
     float Yinicial, tempo = 2.5f,arreda = 0.003f;
+    /// <summary>The beam's scale and the charge effect's place at the start, restored after each laser.</summary>
+    Vector3 escalaLaser, posPartLaser;
 
     AudioSource au_Tiro;
     public AudioClip Som;
@@ -82,6 +84,8 @@ public class Boss : MonoBehaviour {
         au_Laser.loop = true;
 
         anim = GetComponent<Animator>();
+        escalaLaser = Laser.transform.localScale;
+        posPartLaser = PartLaser.transform.localPosition;
     }
     /// <summary>
     /// Aiming, ground-shot timing and colour restore run first. The wall and ceiling flags are
@@ -182,7 +186,8 @@ public class Boss : MonoBehaviour {
     /// Stages are nested and timed from cont5. After 2 s the body is frozen and charging begins. At
     /// 6 s the charge effect appears. At 13 s the firing animation starts and the effect drifts by
     /// arreda each frame. At 17 s the drift stops and the beam appears. From 21 s the beam loses
-    /// 0.1 of scale per frame until its X scale reaches zero, which ends the phase.
+    /// 0.1 of scale per frame until its X scale reaches zero, which ends the phase and restores the
+    /// beam's scale, the effect's place and its drift for the next laser.
     /// </summary>
     void laser()
     {
@@ -202,7 +207,8 @@ public class Boss : MonoBehaviour {
                     PartLaser.transform.position = new Vector3(PartLaser.transform.position.x + arreda, PartLaser.transform.position.y, PartLaser.transform.position.z);
                     if (cont5 * Time.deltaTime >= 17f)
                     {
-                        au_Laser.Play();
+                        if (!au_Laser.isPlaying)
+                            au_Laser.Play();
 
                         arreda = 0f;
                         Laser.SetActive(true);
@@ -220,6 +226,9 @@ public class Boss : MonoBehaviour {
                             anim.SetBool("AtirandoLaser", false);
                             podeLaser = false;                   
                             au_Laser.Stop();
+                            Laser.transform.localScale = escalaLaser;
+                            PartLaser.transform.localPosition = posPartLaser;
+                            arreda = 0.003f;
 
 
                         }
@@ -292,7 +301,7 @@ public class Boss : MonoBehaviour {
     /// Nothing moves for the first 2.1 s. Below the ceiling and away from Parede1 the boss climbs
     /// 0.05 per frame. At the ceiling it moves -X by 0.05 per frame while its yaw is above 90°, and
     /// fires. Near Parede1 it turns 1° per frame down to 90° and then descends. Once it is below
-    /// the ceiling with yaw at 90° or less, the laser phase starts.
+    /// the ceiling with yaw at 90° or less, the laser phase starts and the engine sound stops.
     /// </summary>
     void VoandoAirShoot()
     {
@@ -301,7 +310,8 @@ public class Boss : MonoBehaviour {
         cont3++;
         if (cont3 * Time.deltaTime >= 2.1f)
         {
-            au_turbina.Play();
+            if (!au_turbina.isPlaying)
+                au_turbina.Play();
             anim.SetBool("Antecipação", true);
             if (altaMax == false)
             {
@@ -318,6 +328,7 @@ public class Boss : MonoBehaviour {
                         cont3 = 0;
                         podeLaser = true;
                         ida = false;
+                        au_turbina.Stop();
 
                     }
                 }

@@ -181,7 +181,7 @@ public class EnemyTests
         boss.Projetil = Program.Shot<TiroBoss>("Projetil", "TiroInimigo");
         Renderer[] parts = Enumerable.Range(0, 4).Select(i => Obj("Parte", default, body.transform).AddComponent<Renderer>()).ToArray();
         (boss.corpo, boss.braco, boss.perna1, boss.perna2) = (parts[0], parts[1], parts[2], parts[3]);
-        boss.Lasr_Som = new AudioClip("Laser");
+        (boss.Lasr_Som, boss.Turbina_Som) = (new AudioClip("Laser"), new AudioClip("Turbina"));
         return boss;
     }
 
@@ -194,6 +194,7 @@ public class EnemyTests
         var phases = new List<string> { "ground" };
         var shots = new List<(string name, int phase)>();
         var seen = new HashSet<GameObject>();
+        var beams = new List<int>();
         for (int frame = 0; frame < 7600; frame++)
         {
             Frames(1);
@@ -205,9 +206,12 @@ public class EnemyTests
                 if (shot.name == "Projetil(Clone)")
                     Assert.True(shot.GetComponent<Rigidbody>().velocity.magnitude > 14.99f && boss.Pcano.transform.localPosition.y == -0.5f);
             }
+            if (boss.Laser.activeSelf) beams.Add(phases.Count - 1);
             if (boss.Laser.activeSelf) Assert.True(Sound(boss, "Laser").isPlaying && boss.PartLaser.activeSelf);
+            if (phase != "out") Assert.False(Sound(boss, "Turbina").isPlaying);
         }
         Assert.Equal(new[] { "ground", "out", "laser", "back", "ground", "out", "laser", "back", "ground" }, phases.Take(9));
+        Assert.Equal(new[] { 2, 6 }, beams.Distinct());
         Assert.Equal(new[] { 2, 2 }, new[] { 0, 4 }.Select(p => shots.Count(s => s.phase - p < 2 && s.phase >= p && s.name == "Missil(Clone)")));
         Assert.True(shots.Count(s => s.phase == 1 && s.name == "Projetil(Clone)") > 3);
         Assert.True(shots.Count(s => s.phase == 3 && s.name == "Missil(Clone)") > 3);
