@@ -26,13 +26,13 @@ public class Respawn : MonoBehaviour
         if (GM == null)
         {
             GM = GameObject.FindGameObjectWithTag("GM").GetComponent<Respawn>();
-            idCena = GameObject.Find("SceneID");
-            sceneIdentifier = idCena.GetComponent<SceneIdentifier>();
-            PlayerAtual = GameObject.FindGameObjectWithTag("Player");
-            if (PlayerAtual != null)
-            {
-                comportamentoPorca = PlayerAtual.GetComponent<ComportamentoPorca>();
-            }
+        }
+        idCena = GameObject.Find("SceneID");
+        sceneIdentifier = idCena.GetComponent<SceneIdentifier>();
+        PlayerAtual = GameObject.FindGameObjectWithTag("Player");
+        if (PlayerAtual != null)
+        {
+            comportamentoPorca = PlayerAtual.GetComponent<ComportamentoPorca>();
         }
     }
 

@@ -64,12 +64,17 @@ public class SceneTests
         Assert.NotNull(GameObject.Find("Porca"));
     }
 
-    [Fact]
-    public void CheckpointsMoveTheSpawnAndANewPorcaKeepsTheGear()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void CheckpointsMoveTheSpawnAndANewPorcaKeepsTheGear(bool gmSetInInspector)
     {
         ComportamentoPorca porca = Porca("Fase");
         GameObject gm = Program.Obj("GM", "GM");
+        gm.SetActive(false);
         var respawn = gm.AddComponent<Respawn>();
+        respawn.GM = gmSetInInspector ? respawn : null;
+        gm.SetActive(true);
         respawn.PlayerPrefab = Program.Porca(default, true).gameObject;
         respawn.SpawnPoints = new[] { 5f, 10f, 15f }.Select(x => Program.Obj("Ponto", "Untagged", new Vector3(x, 0.5f, 0f)).transform).ToArray();
         respawn.ListaDeCollider = respawn.SpawnPoints.Select(p => p.gameObject.AddComponent<Collider>()).ToArray();
