@@ -1,6 +1,7 @@
 /*
- * Missile that turns toward the object tagged EscudoPig every frame and moves forward at 5 units
- * per second. It removes itself after about five seconds of frames or on any trigger contact.
+ * Missile that turns toward the object tagged EscudoPig every frame, while there is one, and moves
+ * forward at 5 units per second. It removes itself after about five seconds of frames or on any
+ * trigger contact.
  */
 using UnityEngine;
 
@@ -17,7 +18,8 @@ public class Missel : MonoBehaviour
 
     void Update()
     {
-        transform.LookAt(Jogador.transform.position);
+        if (Jogador != null)
+            transform.LookAt(Jogador.transform.position);
         transform.Translate(Vector3.forward * Time.deltaTime * 5f);
 
         contador = contador + 1;

@@ -221,12 +221,16 @@ public class EnemyTests
     public void MissileHomesOnTheShieldAndExpires()
     {
         Engine.Reset();
-        Program.Obj("EscudoPig", "EscudoPig", new Vector3(0f, 10f, 0f));
-        var missile = (GameObject)UnityEngine.Object.Instantiate(Program.Shot<Missel>("Missil", "Missil"), Vector3.zero, Quaternion.identity);
+        GameObject shield = Program.Obj("EscudoPig", "EscudoPig", new Vector3(0f, 10f, 0f));
+        GameObject prefab = Program.Shot<Missel>("Missil", "Missil");
+        var missile = (GameObject)UnityEngine.Object.Instantiate(prefab, Vector3.zero, Quaternion.identity);
         Frames(60);
         Assert.True(missile.transform.position == new Vector3(0f, 5f, 0f));
-        Frames(241);
-        Assert.True(missile == null);
+        UnityEngine.Object.Destroy(shield);
+        Frames(1);
+        var stray = (GameObject)UnityEngine.Object.Instantiate(prefab, Vector3.zero, Quaternion.identity);
+        Frames(240);
+        Assert.True(missile == null && stray.transform.position.z > 19.9f);
     }
 
     [Fact]
