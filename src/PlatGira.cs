@@ -20,6 +20,9 @@ public class PlatGira : MonoBehaviour
 			Jogador = GameObject.FindGameObjectWithTag ("Player");
 		}
 		transform.Rotate (0, -passo, 0);
+		if (Jogador == null) {
+			return;
+		}
 		if (sendoPisada == true) {
 			Jogador.transform.SetParent (transform);
 		}
