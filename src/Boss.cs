@@ -37,7 +37,9 @@ public class Boss : MonoBehaviour {
     /// arreda is the per-frame X drift of the laser charge effect.
     /// </summary>
     float Yinicial, tempo = 2.5f,arreda = 0.003f;
-    /// <summary>The beam's scale and the charge effect's place at the start, restored after each laser.</summary>
+    /// <summary>
+    /// The beam's scale and the charge effect's place at the start, restored after each laser.
+    /// </summary>
     Vector3 escalaLaser, posPartLaser;
 
     AudioSource au_Tiro;

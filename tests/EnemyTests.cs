@@ -206,8 +206,11 @@ public class EnemyTests
                 if (shot.name == "Projetil(Clone)")
                     Assert.True(shot.GetComponent<Rigidbody>().velocity.magnitude > 14.99f && boss.Pcano.transform.localPosition.y == -0.5f);
             }
-            if (boss.Laser.activeSelf) beams.Add(phases.Count - 1);
-            if (boss.Laser.activeSelf) Assert.True(Sound(boss, "Laser").isPlaying && boss.PartLaser.activeSelf);
+            if (boss.Laser.activeSelf)
+            {
+                beams.Add(phases.Count - 1);
+                Assert.True(Sound(boss, "Laser").isPlaying && boss.PartLaser.activeSelf);
+            }
             if (phase != "out") Assert.False(Sound(boss, "Turbina").isPlaying);
         }
         Assert.Equal(new[] { "ground", "out", "laser", "back", "ground", "out", "laser", "back", "ground" }, phases.Take(9));
