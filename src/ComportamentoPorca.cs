@@ -47,7 +47,7 @@ public class ComportamentoPorca : MonoBehaviour {
     /// The flash level written to the shield shader's "_Test" property. A hit sets it to 1 through
     /// mudaAlpha, and Update decays it to 0.
     /// </summary>
-    float TESTETESTE;
+    float alphaEscudo;
     bool mudaAlpha;
 
     //escudo
@@ -221,21 +221,21 @@ public class ComportamentoPorca : MonoBehaviour {
 
         if (mudaAlpha)
         {
-            TESTETESTE = 1f;
+            alphaEscudo = 1f;
             mudaAlpha = false;
         }
-        if (TESTETESTE != 0)
+        if (alphaEscudo != 0)
         {
             // Decays at 1/1.3 per second, so a full flash fades out in 1.3 seconds.
-            TESTETESTE -= Time.deltaTime / 1.3f;
-            if (TESTETESTE < 0)
+            alphaEscudo -= Time.deltaTime / 1.3f;
+            if (alphaEscudo < 0)
             {
-                TESTETESTE = 0;
+                alphaEscudo = 0;
             }
         }
         if (Escudo_Rend.material.shader == myShader)
         {
-            Escudo_Rend.material.SetFloat("_Test", TESTETESTE);
+            Escudo_Rend.material.SetFloat("_Test", alphaEscudo);
         }
         //tiro pra cima ve se ta com seta pra cima
         if (Input.GetKey(KeyCode.UpArrow))
@@ -620,7 +620,7 @@ public class ComportamentoPorca : MonoBehaviour {
 
 
     /// <summary>
-    /// Clamps aValue to the range 0 to 1, then counts TESTETESTE down from 1 over aTime seconds,
+    /// Clamps aValue to the range 0 to 1, then counts alphaEscudo down from 1 over aTime seconds,
     /// one step per end of frame. Unlike the clamped decay in Update, the value can end slightly
     /// below 0.
     /// </summary>
@@ -634,13 +634,13 @@ public class ComportamentoPorca : MonoBehaviour {
         {
             aValue = 1;
         }
-        TESTETESTE = 1;
+        alphaEscudo = 1;
         do
         {
-            TESTETESTE -= Time.deltaTime / aTime;
+            alphaEscudo -= Time.deltaTime / aTime;
             yield return new WaitForEndOfFrame();
         }
-        while (TESTETESTE > 0);
+        while (alphaEscudo > 0);
         
     }
 
