@@ -45,14 +45,14 @@ public class CameraAction : MonoBehaviour {
         // Horizontal input picks the side. Above -0.02 the target is 2 units right of the player,
         // and below 0.02 it is 2 units left. Between those values both moves run in the same
         // frame, each stepping speed × deltaTime.
-        float vertical = Input.GetAxis("Horizontal");
+        float horizontal = Input.GetAxis("Horizontal");
 
-        if (vertical > -ZonaMorta)
+        if (horizontal > -ZonaMorta)
         {
             transform.position = Vector3.MoveTowards(transform.position, new Vector3(Player.position.x + 2f, Player.position.y + 2f, Kamera.position.z), speed * Time.deltaTime);
         }
 
-        if (vertical < ZonaMorta)
+        if (horizontal < ZonaMorta)
         {
             transform.position = Vector3.MoveTowards(transform.position, new Vector3(Player.position.x - 2f, Player.position.y + 2f, Kamera.position.z), speed * Time.deltaTime);
         }        
@@ -63,10 +63,10 @@ public class CameraAction : MonoBehaviour {
         // Searches are spaced 0.5 s apart whether or not a player was found.
         if (NextTimeToSearch <= Time.time) {
 
-            GameObject SearchRusult = GameObject.FindGameObjectWithTag("Player");
-                if (SearchRusult != null)
+            GameObject searchResult = GameObject.FindGameObjectWithTag("Player");
+                if (searchResult != null)
                 {
-                    Player = SearchRusult.transform;
+                    Player = searchResult.transform;
                 }
                NextTimeToSearch = Time.time + 0.5f;
         }
