@@ -7,7 +7,7 @@ public class Porta_Automatica : MonoBehaviour {
     GameObject colisorBloqueio;
     public Animator animatorPorta;
 
-    AudioSource au_esmagando;
+    AudioSource au_porta;
     int au_priority = 128;
     public AudioClip Som;
 
@@ -15,12 +15,12 @@ public class Porta_Automatica : MonoBehaviour {
     void Start () {
 
         colisorBloqueio = GameObject.Find("BlockDoor");
-        au_esmagando = gameObject.AddComponent<AudioSource>();
-        au_esmagando.clip = Som;
-        au_esmagando.spatialBlend = 1.0f;
-        au_esmagando.priority = au_priority;
-        au_esmagando.volume = 1.0f;
-        au_esmagando.maxDistance = 5f;
+        au_porta = gameObject.AddComponent<AudioSource>();
+        au_porta.clip = Som;
+        au_porta.spatialBlend = 1.0f;
+        au_porta.priority = au_priority;
+        au_porta.volume = 1.0f;
+        au_porta.maxDistance = 5f;
     }
 	
 	// Update is called once per frame
@@ -36,7 +36,7 @@ public class Porta_Automatica : MonoBehaviour {
             {
                 animatorPorta.SetTrigger(onTriggerEnterParametro);
 
-                au_esmagando.Play();
+                au_porta.Play();
 
                 colisorBloqueio.SetActive(false);
             }
@@ -51,7 +51,7 @@ public class Porta_Automatica : MonoBehaviour {
             {
                 animatorPorta.SetTrigger(onTriggerExitParametro);
 
-                au_esmagando.Play();
+                au_porta.Play();
 
                 colisorBloqueio.SetActive(true);
             }
