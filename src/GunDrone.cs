@@ -8,10 +8,10 @@ using UnityEngine;
 public class GunDrone : MonoBehaviour {
 
     public GameObject target;
-    Vector3 posicaoInicial;
+    Vector3 direcaoInicial;
 
 	void Start () {
-        posicaoInicial = transform.forward;
+        direcaoInicial = transform.forward;
 	}
 	
 	void Update () {
