@@ -23,9 +23,9 @@ namespace UnityStandardAssets.Effects
                 system.Play();
             }
 
-            ParticleSystem particula_sensor_001 = brilho.GetComponent<ParticleSystem>();
+            ParticleSystem particulasBrilho = brilho.GetComponent<ParticleSystem>();
 
-            particula_sensor_001.Simulate(particula_sensor_001.duration - 2.0f);
+            particulasBrilho.Simulate(particulasBrilho.duration - 2.0f);
         }
 
 
