@@ -55,13 +55,11 @@ public class Drone : MonoBehaviour {
         // drone covers up to twice droneSpeed per second. Touching "Player" removes this step, and
         // a sighted shield replaces the second one with Alerta.
         if(!prontoAtirar) {
-            float moveY = droneSpeed * Time.deltaTime;
-            transform.position = Vector3.MoveTowards(transform.position, pontoAtual.position, moveY);
+            transform.position = Vector3.MoveTowards(transform.position, pontoAtual.position, droneSpeed * Time.deltaTime);
         }
         if(!avistouPlayer) {
-            float moveX = droneSpeed * Time.deltaTime;
             BroadcastMessage("ClearTarget");
-            transform.position = Vector3.MoveTowards(transform.position, pontoAtual.position, moveX);          		
+            transform.position = Vector3.MoveTowards(transform.position, pontoAtual.position, droneSpeed * Time.deltaTime);
         }
         else {
             Alerta();
