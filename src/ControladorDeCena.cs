@@ -15,9 +15,9 @@ public class ControladorDeCena : MonoBehaviour {
         
 	}
 
-    void OnTriggerEnter(Collider Colider)
+    void OnTriggerEnter(Collider col)
     {
-        if (Colider.gameObject.tag == "Player")
+        if (col.gameObject.tag == "Player")
         {
             int nextSceneIndex = SceneManager.GetActiveScene().buildIndex + 1;
             if (SceneManager.sceneCountInBuildSettings > nextSceneIndex)

@@ -63,8 +63,8 @@ public class Respawn : MonoBehaviour
 		GameObject.Instantiate(PlayerPrefab, SpawnPointAtual.position, SpawnPointAtual.rotation);
 	}
 
-void OnTriggerEnter(Collider Collider){
-      if (Collider.tag == "Player")
+void OnTriggerEnter(Collider col){
+      if (col.tag == "Player")
       {
         PassouNoCollider = true;
       }
